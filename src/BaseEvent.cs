@@ -55,7 +55,7 @@ public abstract class BaseEvent : MonoBehaviour
 
         // Counts up while a delayed trigger is pending and fires once Delay is reached. Resetting
         // wasTriggered to false is what allows a later trigger to start a new delay.
-        if (wasTriggered && currentDelay <= Delay)
+        if (wasTriggered && currentDelay < Delay)
         {
             currentDelay += Time.deltaTime;
             if (currentDelay >= Delay)

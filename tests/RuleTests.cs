@@ -42,7 +42,7 @@ public class RuleTests : World
         PlayAnimationEvent both = Counter(first, second);
         ClickTrigger late = Click();
         PlayAnimationEvent delayed = Counter(late);
-        delayed.Delay = 0.5f;
+        delayed.Delay = 0.25f;
         PlayAnimationEvent repeated = Counter();
         PlayAnimationEvent once = Counter();
         TimedTrigger repeating = Add<TimedTrigger>();
@@ -61,11 +61,11 @@ public class RuleTests : World
         Assert.Equal(0, Fired(both));
         Host.Click(second.gameObject);
         Assert.Equal(1, Fired(both));
-        Host.Run(0.4f);
-        Assert.Equal(0, Fired(delayed));
         Host.Run(0.2f);
+        Assert.Equal(0, Fired(delayed));
+        Host.Run(0.1f);
         Assert.Equal(1, Fired(delayed));
-        Host.Run(1);
+        Host.Run(1.3f);
         Assert.Equal(1, Fired(delayed));
         Assert.Equal(3, Fired(repeated));
         Assert.Equal(1, Fired(once));
