@@ -41,6 +41,10 @@ public class InsideCollisionTrigger : BaseTrigger
         {
             gameObjects.Remove(other.gameObject);
         }
+        else
+        {
+            return;
+        }
 
         // Clearing Triggered once empty re-arms the first-enter trigger.
         if (gameObjects.Count == 0)

@@ -57,12 +57,13 @@ public class ScreenshotsForMediaHelper : MonoBehaviour
         RenderTexture.active = null;
         DestroyImmediate(screenTexture);
         byte[] byteArray = renderedTexture.EncodeToPNG();
+        DestroyImmediate(renderedTexture);
         string savePath = GetName(width, height);
         
         if (!Directory.Exists(Path.GetDirectoryName(savePath)))
             Directory.CreateDirectory(Path.GetDirectoryName(savePath));
 
-        var Stream = File.OpenWrite(savePath);
+        var Stream = File.Create(savePath);
         Stream.Write(byteArray, 0, byteArray.Length);
         Stream.Close();
         Debug.Log(String.Format("Took screenshot to: {0}", savePath));

@@ -66,7 +66,7 @@ public class Spawner : MonoBehaviour
 
     private void OnDrawGizmos()
     {
-        Gizmos.DrawRay(transform.position, AreaCenter.position);
+        Gizmos.DrawRay(transform.position, AreaCenter.position - transform.position);
         Gizmos.DrawWireSphere(AreaCenter.position, AreaRadius);
     }
 }

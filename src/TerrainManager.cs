@@ -80,9 +80,14 @@ public class TerrainManager : MonoBehaviour
         int mapDiameter = 2 * mapRadius;
         int mapX = mapCenterX - mapRadius;
         int mapY = mapCenterY - mapRadius;
+        // Near the border the area is clipped to the map; the circle keeps its middle.
+        int clipX = Mathf.Max(mapX, 0);
+        int clipY = Mathf.Max(mapY, 0);
+        int clipWidth = Mathf.Min(mapX + mapDiameter, Terrain.terrainData.alphamapWidth) - clipX;
+        int clipHeight = Mathf.Min(mapY + mapDiameter, Terrain.terrainData.alphamapHeight) - clipY;
 
         // Get the alphamap of the area
-        float[,,] areaAlphaMap = Terrain.terrainData.GetAlphamaps(mapX, mapY, mapDiameter, mapDiameter);
+        float[,,] areaAlphaMap = Terrain.terrainData.GetAlphamaps(clipX, clipY, clipWidth, clipHeight);
         int areaWidth = areaAlphaMap.GetLength(0);
         int areaHeight = areaAlphaMap.GetLength(1);
 
@@ -97,7 +102,7 @@ public class TerrainManager : MonoBehaviour
             {
                 // Only samples within mapRadius of the box middle are painted, and each layer is
                 // set straight to its end value rather than blended.
-                if (InsideCircle(x, y, areaWidth, areaHeight, mapRadius))
+                if (InsideCircle(x + clipY - mapY, y + clipX - mapX, mapDiameter, mapDiameter, mapRadius))
                 {
                     // Only the light and dark layers are written; weights in any other layer stay,
                     // so the sum can differ from one.
@@ -108,7 +113,7 @@ public class TerrainManager : MonoBehaviour
         }
 
         // Set area when done
-        Terrain.terrainData.SetAlphamaps(mapX, mapY, areaAlphaMap);
+        Terrain.terrainData.SetAlphamaps(clipX, clipY, areaAlphaMap);
 
         yield return null;
     }
@@ -154,14 +159,19 @@ public class TerrainManager : MonoBehaviour
         int mapDiameter = 2 * mapRadius;
         int mapX = mapCenterX - mapRadius;
         int mapY = mapCenterY - mapRadius;
+        // Near the border the area is clipped to the map; the circle keeps its middle.
+        int clipX = Mathf.Max(mapX, 0);
+        int clipY = Mathf.Max(mapY, 0);
+        int clipWidth = Mathf.Min(mapX + mapDiameter, Terrain.terrainData.detailWidth) - clipX;
+        int clipHeight = Mathf.Min(mapY + mapDiameter, Terrain.terrainData.detailHeight) - clipY;
 
         for (int i = 0; i < LightGrassIndices.Length; i++)
         {
             int lightIndex = LightGrassIndices[i];
             int darkIndex = DarkGrassIndices[i];
 
-            int[,] lightAreaDetailMap = Terrain.terrainData.GetDetailLayer(mapX, mapY, mapDiameter, mapDiameter, lightIndex);
-            int[,] darkAreaDetailMap = Terrain.terrainData.GetDetailLayer(mapX, mapY, mapDiameter, mapDiameter, darkIndex);
+            int[,] lightAreaDetailMap = Terrain.terrainData.GetDetailLayer(clipX, clipY, clipWidth, clipHeight, lightIndex);
+            int[,] darkAreaDetailMap = Terrain.terrainData.GetDetailLayer(clipX, clipY, clipWidth, clipHeight, darkIndex);
 
             int lightAreaWidth = lightAreaDetailMap.GetLength(0);
             int lightAreaHeight = lightAreaDetailMap.GetLength(1);
@@ -173,7 +183,7 @@ public class TerrainManager : MonoBehaviour
                 {
                     // Grass is moved rather than copied, keeping its density, and only where light
                     // grass exists; existing dark grass elsewhere is left alone.
-                    if (InsideCircle(x, y, lightAreaWidth, lightAreaHeight, mapRadius) && lightAreaDetailMap[x, y] != 0)
+                    if (InsideCircle(x + clipY - mapY, y + clipX - mapX, mapDiameter, mapDiameter, mapRadius) && lightAreaDetailMap[x, y] != 0)
                     {
                         darkAreaDetailMap[x, y] = lightAreaDetailMap[x, y];
                         lightAreaDetailMap[x, y] = 0;
@@ -182,8 +192,8 @@ public class TerrainManager : MonoBehaviour
             }
 
             // Set area when done
-            Terrain.terrainData.SetDetailLayer(mapX, mapY, lightIndex, lightAreaDetailMap);
-            Terrain.terrainData.SetDetailLayer(mapX, mapY, darkIndex, darkAreaDetailMap);
+            Terrain.terrainData.SetDetailLayer(clipX, clipY, lightIndex, lightAreaDetailMap);
+            Terrain.terrainData.SetDetailLayer(clipX, clipY, darkIndex, darkAreaDetailMap);
         }
         yield return null;
     }

@@ -241,6 +241,9 @@ public class JobTests : World
         Assert.Equal(1, data.GetDetailLayer(32, 20, 1, 1, 0)[0, 0]);
         Assert.True(manager.IsInfected(new Vector3(5, 0, 0)));
         Assert.False(manager.IsInfected(new Vector3(-20, 0, 0)));
+        manager.DrawAtPosition(new Vector3(-48, 0, 48), 10);
+        Assert.True(data.GetAlphamaps(0, 63, 1, 1)[0, 0, 1] == 1 && data.GetDetailLayer(0, 63, 1, 1, 1)[0, 0] == 1);
+        Assert.True(data.GetAlphamaps(6, 57, 1, 1)[0, 0, 0] == 1 && data.GetDetailLayer(6, 57, 1, 1, 0)[0, 0] == 1);
         Object.Destroy(Object.FindObjectOfType<Terrain>().gameObject);
         Frame();
         Assert.Equal(1f, data.GetAlphamaps(32, 32, 1, 1)[0, 0, 0]);
@@ -460,9 +463,14 @@ public class JobTests : World
             Host.Press(KeyCode.Space);
             Frame();
             Assert.Single(Directory.GetFiles(Path.Combine(dir, "Data", "Screenshots")));
+            Application.isMobilePlatform = true;
+            ScreenshotHelper.TakeScreenshot("mobile");
+            Frame();
+            Assert.True(File.Exists(Path.Combine(dir, "mobile.png")));
         }
         finally
         {
+            Application.isMobilePlatform = false;
             System.Environment.CurrentDirectory = cwd;
             Directory.Delete(dir, true);
         }

@@ -92,10 +92,15 @@ public class RuleTests : World
         room.Tags = new[] { "Player", "Enemy" };
         room.TriggerOnce = false;
         Sphere(room, 2, true);
+        InsideCollisionTrigger emptied = Add<InsideCollisionTrigger>(20, 20);
+        emptied.Tags = new[] { "Enemy" };
+        emptied.TriggerOnOneEnters = false;
+        emptied.TriggerOnAllExited = true;
+        Sphere(emptied, 2, true);
         ChildrenTrigger children = Add<ChildrenTrigger>();
         children.Amount = 2;
         BoundToAltarTrigger bound = Add<BoundToAltarTrigger>();
-        PlayAnimationEvent[] counters = new[] { Counter(near), Counter(killZone), Counter(lastLife), Counter(room), Counter(children), Counter(bound) };
+        PlayAnimationEvent[] counters = new[] { Counter(near), Counter(killZone), Counter(lastLife), Counter(room), Counter(children), Counter(bound), Counter(emptied) };
         EnemyController[] enemies = new[] { Add<EnemyController>(30), Add<EnemyController>(30) };
         foreach (EnemyController enemy in enemies)
         {
@@ -109,10 +114,12 @@ public class RuleTests : World
         Move(enemies[0], 30, 0);
         enemies[0].Health = 0;
         Move(enemies[1], 0, 20);
+        Move(Player, 20, 20);
         Move(Player, 0, 20);
         Player.Health = 0;
         Frame();
-        Assert.Equal(new[] { 0, 0, 0, 1, 0, 0 }, System.Array.ConvertAll(counters, Fired));
+        Assert.Equal(new[] { 0, 0, 0, 1, 0, 0, 0 }, System.Array.ConvertAll(counters, Fired));
+        Move(enemies[1], 20, 20);
         Move(enemies[1], -10, 0);
         Move(Player, 0, 21);
         Move(Player, 9, 0);
@@ -123,7 +130,7 @@ public class RuleTests : World
         Game.Altar.Children = 2;
         Game.BoundToAltar = true;
         Frame();
-        Assert.Equal(new[] { 1, 1, 1, 2, 1, 1 }, System.Array.ConvertAll(counters, Fired));
+        Assert.Equal(new[] { 1, 1, 1, 2, 1, 1, 1 }, System.Array.ConvertAll(counters, Fired));
     }
 
     [Fact]
@@ -156,7 +163,6 @@ public class RuleTests : World
         animator.speed = 0.5f;
         Rigidbody body = thing.AddComponent<Rigidbody>();
         body.velocity = new Vector3(1, 2, 3);
-        body.isKinematic = true;
         ParticleSystem idle = thing.AddComponent<ParticleSystem>();
         TimedTrigger off = thing.AddComponent<TimedTrigger>();
         off.enabled = false;
@@ -165,10 +171,11 @@ public class RuleTests : World
         pausable.ExcludeMonoBehaviours.Add(kept);
         Frame();
         Pausable.PauseAll();
-        Assert.True(animator.speed == 0 && body.velocity == Vector3.zero && kept.enabled);
+        Pausable.PauseAll();
+        Assert.True(animator.speed == 0 && body.velocity == Vector3.zero && body.isKinematic && kept.enabled);
         Pausable.ResumeAll();
         Assert.Equal(0.5f, animator.speed);
-        Assert.True(body.velocity == new Vector3(1, 2, 3) && body.isKinematic);
+        Assert.True(body.velocity == new Vector3(1, 2, 3) && !body.isKinematic);
         Assert.False(idle.isPlaying || off.enabled);
     }
 

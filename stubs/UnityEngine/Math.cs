@@ -237,6 +237,16 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
+        public static int Max(int a, int b)
+        {
+            return a > b ? a : b;
+        }
+
+        public static int Min(int a, int b)
+        {
+            return a < b ? a : b;
+        }
+
         public static float Clamp01(float value)
         {
             return Clamp(value, 0, 1);

@@ -26,11 +26,26 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// A kinematic body ignores the velocities set on it, as the physics engine does.
+    /// </summary>
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
-        public Vector3 angularVelocity;
+        private Vector3 linearVelocity;
+        private Vector3 spin;
         public bool isKinematic;
+
+        public Vector3 velocity
+        {
+            get { return linearVelocity; }
+            set { linearVelocity = isKinematic ? linearVelocity : value; }
+        }
+
+        public Vector3 angularVelocity
+        {
+            get { return spin; }
+            set { spin = isKinematic ? spin : value; }
+        }
     }
 
     public static class Physics

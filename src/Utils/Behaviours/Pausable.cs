@@ -139,10 +139,16 @@ namespace Utils.Behaviours
 
         /// <summary>
         /// Each section saves the component state and sets a HasBeenSet flag, so that Resume only
-        /// restores what this call actually changed.
+        /// restores what this call actually changed. A second Pause before Resume does nothing, so
+        /// the saved state stays the one found before pausing.
         /// </summary>
         public void Pause()
         {
+            if (paused)
+            {
+                return;
+            }
+
             #region Animator Pause
             if (PauseAnimator)
             {
@@ -252,8 +258,7 @@ namespace Utils.Behaviours
             #region MonoBehaviour Pause
             if (PauseMonoBehaviours)
             {
-                // The enabled states of earlier calls are discarded, so calling Pause twice
-                // records the already-disabled states as the ones to restore.
+                // The enabled states of earlier calls are discarded.
                 monoBehaviourEnabled.Clear();
                 var monoBehaviours = GetComponents<MonoBehaviour>();
                 foreach (var monoBehaviour in monoBehaviours)
@@ -302,9 +307,10 @@ namespace Utils.Behaviours
                 var rigidbody = GetComponent<Rigidbody>();
                 if (rigidbody != null)
                 {
+                    // A kinematic body ignores velocities, so isKinematic is restored first.
+                    rigidbody.isKinematic = rigidbodyIsKinematic;
                     rigidbody.velocity = rigidbodyVelocity;
                     rigidbody.angularVelocity = rigidbodyAngularVelocity;
-                    rigidbody.isKinematic = rigidbodyIsKinematic;
 
                     rigidbodyHasBeenSet = false;
                 }

@@ -76,7 +76,7 @@ namespace Utils.Helpers
                 }
 
                 // Avioding Overwrites
-                if (!Directory.Exists(Path.GetDirectoryName(Filepath)))
+                if (Path.GetDirectoryName(Filepath) != string.Empty && !Directory.Exists(Path.GetDirectoryName(Filepath)))
                     Directory.CreateDirectory(Path.GetDirectoryName(Filepath));
                 // An existing file is never overwritten; "shot.png" becomes "shot 2.png", then
                 // "shot 3.png", and so on until a free name is found.
