@@ -24,7 +24,7 @@ public class SpawnEvent : BaseEvent
         for (int i = 0; i < Amount; i++)
         {
             // Each enemy appears at this object's position with a random yaw.
-            EnemyController enemy = Instantiate(Spawns, transform.position, Quaternion.Euler(0, Random.Range(0f, 360f), 0)) as EnemyController;
+            EnemyController enemy = Instantiate(Spawns, transform.position, Quaternion.Euler(0, Random.Range(0f, 360f), 0));
             // Waits a frame after instantiation before SetOriginalPosition is called on the new
             // enemy.
             yield return new WaitForEndOfFrame();
