@@ -63,9 +63,9 @@ public class ScreenshotsForMediaHelper : MonoBehaviour
         if (!Directory.Exists(Path.GetDirectoryName(savePath)))
             Directory.CreateDirectory(Path.GetDirectoryName(savePath));
 
-        var Stream = File.Create(savePath);
-        Stream.Write(byteArray, 0, byteArray.Length);
-        Stream.Close();
+        var stream = File.Create(savePath);
+        stream.Write(byteArray, 0, byteArray.Length);
+        stream.Close();
         Debug.Log(String.Format("Took screenshot to: {0}", savePath));
     }
 
