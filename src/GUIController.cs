@@ -68,7 +68,7 @@ public class GUIController : MonoBehaviour
     public RectTransform AltarHead;
     public AnimationCurve AltarHeadCurve;
     private Vector3 altarHeadTargetPosition;
-    private Vector3 altarHeadOriginalPostion;
+    private Vector3 altarHeadOriginalPosition;
     public RectTransform AltarRibs;
     [Header("Altar")]
     public float AltarBindTime = 2f;
@@ -125,7 +125,7 @@ public class GUIController : MonoBehaviour
         playerPanelTargetPosition = PlayerPanel.position;
         playerPanelOriginalPosition = playerPanelTargetPosition + Vector3.up * OriginalPlayerPanelOffset;
         altarHeadTargetPosition = AltarHead.position;
-        altarHeadOriginalPostion = altarHeadTargetPosition + Vector3.up * OriginalAltarOffset;
+        altarHeadOriginalPosition = altarHeadTargetPosition + Vector3.up * OriginalAltarOffset;
         altarRibsTargetPosition = AltarRibs.position;
         altarRibsOriginalPosition = altarRibsTargetPosition + Vector3.up * OriginalAltarOffset;
         // The player panel is hidden above its target until BindToAltar runs, and the altar pieces
@@ -285,13 +285,13 @@ public class GUIController : MonoBehaviour
             yield return null;
         }
         PlayerPanel.position = playerPanelTargetPosition;
-        AltarHead.position = altarHeadOriginalPostion;
+        AltarHead.position = altarHeadOriginalPosition;
         AltarRibs.position = altarRibsOriginalPosition;
         AltarHead.gameObject.SetActive(true);
         AltarRibs.gameObject.SetActive(true);
         for (float t = 0; t < AltarBindTime; t += Time.deltaTime)
         {
-            AltarHead.position = Vector3.Lerp(altarHeadOriginalPostion, altarHeadTargetPosition, AltarHeadCurve.Evaluate(t / AltarBindTime));
+            AltarHead.position = Vector3.Lerp(altarHeadOriginalPosition, altarHeadTargetPosition, AltarHeadCurve.Evaluate(t / AltarBindTime));
             AltarRibs.position = Vector3.Lerp(altarRibsOriginalPosition, altarRibsTargetPosition, AltarRibsCurve.Evaluate(t / AltarBindTime));
             yield return null;
         }

@@ -46,7 +46,7 @@ namespace Utils.Helpers
 
         private class ScreenshotTaker : MonoBehaviour
         {
-            static string extention = ".png";
+            static string extension = ".png";
             public string Filepath = string.Empty;
             public int Supersize = 1;
             private void LateUpdate()
@@ -55,16 +55,16 @@ namespace Utils.Helpers
                 // one gets ".png" appended.
                 if (Path.HasExtension(Filepath))
                 {
-                    if (Path.GetExtension(Filepath) != extention)
+                    if (Path.GetExtension(Filepath) != extension)
                     {
-                        Filepath = Path.ChangeExtension(Filepath, extention);
+                        Filepath = Path.ChangeExtension(Filepath, extension);
                     }
                 }
                 else
                 {
-                    if (!Filepath.EndsWith(extention))
+                    if (!Filepath.EndsWith(extension))
                     {
-                        Filepath += extention;
+                        Filepath += extension;
                     }
                 }
 
@@ -83,12 +83,12 @@ namespace Utils.Helpers
                 if (File.Exists(Filepath))
                 {
                     int counter = 2;
-                    string filenameWithoutExtension = Filepath.Substring(0, Filepath.Length - extention.Length);
-                    while (File.Exists(filenameWithoutExtension + " " + counter + extention))
+                    string filenameWithoutExtension = Filepath.Substring(0, Filepath.Length - extension.Length);
+                    while (File.Exists(filenameWithoutExtension + " " + counter + extension))
                     {
                         counter++;
                     }
-                    Filepath = filenameWithoutExtension + " " + counter + extention;
+                    Filepath = filenameWithoutExtension + " " + counter + extension;
                 }
                 Debug.Log("Saving Screenshot (" + Supersize + "x): " + Filepath);
                 Application.CaptureScreenshot(Filepath, Supersize);
