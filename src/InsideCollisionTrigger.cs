@@ -5,7 +5,8 @@ using UnityEngine;
 /// Tracks tagged objects inside the volume and may fire on the first enter and on the last exit.
 /// </summary>
 public class InsideCollisionTrigger : BaseTrigger
-{    [Header("Conditions")]
+{
+    [Header("Conditions")]
     public string[] Tags;
     [Space]
     public bool TriggerOnOneEnters = true;
